@@ -399,7 +399,7 @@ namespace GeneXus.Programs {
 		private bool AV11utilizoCae ;
 		private bool returnInSub ;
 		private bool n488CertificadoEmpresa ;
-		private string AV31CAES_ReportadosStr ;
+		private string AV31CAES_ReportadosStr = "" ;
 		private string AV13NomCfe ;
 		private string A354CertificadoThumbPrint ;
 		private string A143CAESerie ;
@@ -438,6 +438,62 @@ namespace GeneXus.Programs {
 		[ObjectCollection(ItemType=typeof( SdtCAES_Reportados_CAES_ReportadosItem ))]
 		private IGxCollection AV27CAES_Reportados ;
 		private SdtCAES_Reportados_CAES_ReportadosItem AV28CAE_Reportado ;
+	}
+
+	public class vrf_caes_firmadigital__default : IDataStoreHelper
+	{
+		public CursorDef[] getCursors( )
+		{
+			return new CursorDef[] {
+				new CursorDef("P00CA2", "SELECT EmpresaId, EmpresaRUC FROM Empresa WHERE EmpresaId = @AV8EmpresaId", "@AV8EmpresaId")
+				,new CursorDef("P00CA3", "SELECT DISTINCT CAERucE, EmpresaId, CAETCFE FROM CAE WHERE EmpresaId = @AV8EmpresaId and CAERucE = @AV30EmpresaRUC ORDER BY CAETCFE", "@AV8EmpresaId", "@AV30EmpresaRUC")
+				,new CursorDef("P00CA4", "SELECT EmpresaId, CertificadoEmpresa, CertificadoActivo, CertificadoFechaFin, CertificadoThumbPrint FROM Certificado WHERE EmpresaId = @AV8EmpresaId and CertificadoActivo = 1", "@AV8EmpresaId")
+				,new CursorDef("P00CA5", "SELECT EmpresaId, CAERucE, CAETCFE, CAEFVD, CAEHNro, CAEUAS, CAEDNro, CAESerie FROM CAE WHERE EmpresaId = @AV8EmpresaId and CAERucE = @AV30EmpresaRUC and CAETCFE = @AV12CodCfe ORDER BY CAEDNro DESC", "@AV8EmpresaId", "@AV30EmpresaRUC", "@AV12CodCfe")
+				,new CursorDef("P00CA6", "SELECT EmpresaParametroCode, EmpresaId, EmpresaParametroValor FROM EmpresaParametro WHERE EmpresaId = @AV8EmpresaId and EmpresaParametroCode = @AV15EmpresaParametroCode", "@AV8EmpresaId", "@AV15EmpresaParametroCode")
+			};
+		}
+
+		public void getResults( int cursor ,
+								System.Data.IDataRecord rslt ,
+								Object[] buf )
+		{
+			switch ( cursor )
+			{
+					case 0 :
+						((long[]) buf[0])[0] = rslt.GetInt64(0);
+						((long[]) buf[1])[0] = rslt.GetInt64(1);
+						return;
+					case 1 :
+						((long[]) buf[0])[0] = rslt.GetInt64(0);
+						((long[]) buf[1])[0] = rslt.GetInt64(1);
+						((short[]) buf[2])[0] = rslt.GetInt16(2);
+						return;
+					case 2 :
+						((long[]) buf[0])[0] = rslt.GetInt64(0);
+						((bool[]) buf[2])[0] = rslt.IsDBNull(1);
+						((short[]) buf[1])[0] = (short)(rslt.IsDBNull(1) ? 0 : rslt.GetInt16(1));
+						((short[]) buf[3])[0] = rslt.GetInt16(2);
+						((DateTime[]) buf[4])[0] = rslt.GetDateTime(3);
+						((string[]) buf[5])[0] = rslt.GetString(4);
+						return;
+					case 3 :
+						((long[]) buf[0])[0] = rslt.GetInt64(0);
+						((long[]) buf[1])[0] = rslt.GetInt64(1);
+						((short[]) buf[2])[0] = rslt.GetInt16(2);
+						((DateTime[]) buf[3])[0] = rslt.GetDateTime(3);
+						((int[]) buf[4])[0] = rslt.GetInt32(4);
+						((int[]) buf[5])[0] = rslt.GetInt32(5);
+						((int[]) buf[6])[0] = rslt.GetInt32(6);
+						((string[]) buf[7])[0] = rslt.GetString(7);
+						return;
+					case 4 :
+						((string[]) buf[0])[0] = rslt.GetString(0);
+						((long[]) buf[1])[0] = rslt.GetInt64(1);
+						((string[]) buf[2])[0] = rslt.GetString(2);
+						return;
+			}
+		}
+
 	}
 
 }

@@ -1,0 +1,29 @@
+CREATE TABLE Empresa (
+	EmpresaId INTEGER PRIMARY KEY,
+	EmpresaRUC INTEGER NOT NULL
+);
+CREATE TABLE CAE (
+	CAERucE INTEGER NOT NULL,
+	CAETCFE SMALLINT NOT NULL,
+	CAESerie TEXT NOT NULL,
+	CAEDNro INTEGER NOT NULL,
+	CAEHNro INTEGER NOT NULL,
+	CAEFVD DATE NOT NULL,
+	CAEUAS INTEGER NOT NULL,
+	EmpresaId INTEGER NOT NULL REFERENCES Empresa,
+	PRIMARY KEY (CAERucE, CAETCFE, CAESerie, CAEDNro)
+);
+CREATE TABLE EmpresaParametro (
+	EmpresaId INTEGER NOT NULL REFERENCES Empresa,
+	EmpresaParametroCode TEXT NOT NULL,
+	EmpresaParametroValor TEXT NOT NULL,
+	PRIMARY KEY (EmpresaId, EmpresaParametroCode)
+);
+CREATE TABLE Certificado (
+	EmpresaId INTEGER NOT NULL REFERENCES Empresa,
+	CertificadoThumbPrint TEXT NOT NULL,
+	CertificadoEmpresa SMALLINT,
+	CertificadoActivo SMALLINT NOT NULL,
+	CertificadoFechaFin DATE NOT NULL,
+	PRIMARY KEY (EmpresaId, CertificadoThumbPrint)
+);
