@@ -1,6 +1,7 @@
 // Stand-in for the GeneXus .NET runtime: the context, procedures, data stores and utilities that src/ calls,
 // with SQLite (Microsoft.Data.Sqlite) as the database.
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Data;
 using System.Globalization;
@@ -248,6 +249,8 @@ namespace GeneXus.Utils
 
 	public class GxObjectCollection : IGxCollection
 	{
+		// A serializer made with a root override is not cached by .NET and would load a new assembly on every call.
+		static readonly ConcurrentDictionary<(Type, string, string), XmlSerializer> Serializers = new();
 		readonly List<object> items = new();
 		readonly string itemName;
 
@@ -268,7 +271,7 @@ namespace GeneXus.Utils
 				XmlSerializer serializer = null;
 				foreach (var item in items)
 				{
-					serializer ??= new XmlSerializer(item.GetType(), new XmlRootAttribute(itemName.Split('.').Last()) { Namespace = ns });
+					serializer ??= Serializers.GetOrAdd((item.GetType(), itemName, ns), key => new XmlSerializer(key.Item1, new XmlRootAttribute(key.Item2.Split('.').Last()) { Namespace = key.Item3 }));
 					serializer.Serialize(writer, item, prefixes);
 				}
 				writer.WriteEndElement();
