@@ -75,9 +75,9 @@ namespace GeneXus.Programs {
 			}
 			catch ( Exception e )
 			{
-				// Failures on the pool thread are logged to the event log and rethrown.
+				// Failures on the pool thread are logged to the event log and not rethrown, as a
+				// rethrow there would end the process.
 				GXUtil.SaveToEventLog("Design", e);
-				throw;
 			}
 		}
 

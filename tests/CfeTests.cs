@@ -102,4 +102,13 @@ INSERT INTO Certificado VALUES (1, 'A1', NULL, 0, date(@today, '+400 days')), (1
 			lock (Console.Error) return error.ToString().Contains("Vrf_Caes_FirmaDigital: CAE_NUM_FIN_112 100\n") && error.ToString().Contains("Prog: submitted\n");
 		}, 10000));
 	}
+
+	[Fact]
+	public void ExecuteSubmit_WithNoDatabaseSet_LogsTheFailureAndTheProcessGoesOn()
+	{
+		var error = new StringWriter();
+		Console.SetError(error);
+		new vrf_caes_firmadigital(new GeneXus.Application.GxContext()).executeSubmit(1, out _, out _);
+		Assert.True(SpinWait.SpinUntil(() => { lock (Console.Error) return error.ToString().Contains("Design: System.InvalidOperationException: Data store Default has no connection"); }, 10000));
+	}
 }
