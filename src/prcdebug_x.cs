@@ -86,8 +86,14 @@ namespace GeneXus.Programs {
 			args = new Object[] {AV2progName,AV3Text} ;
 			// The target is resolved through ClassLoader at call time, so a missing aprcdebug_x
 			// shows up here as a run-time failure.
-			ClassLoader.Execute("aprcdebug_x","GeneXus.Programs.aprcdebug_x", new Object[] {context }, "execute", args);
-			cleanup();
+			try
+			{
+				ClassLoader.Execute("aprcdebug_x","GeneXus.Programs.aprcdebug_x", new Object[] {context }, "execute", args);
+			}
+			finally
+			{
+				cleanup();
+			}
 		}
 
 		public void cleanup( )

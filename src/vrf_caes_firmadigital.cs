@@ -100,6 +100,7 @@ namespace GeneXus.Programs {
 			catch ( Exception e )
 			{
 				GXUtil.SaveToEventLog("Design", e);
+				((vrf_caes_firmadigital)stateInfo).cleanup();
 			}
 		}
 
