@@ -126,10 +126,10 @@ namespace GeneXus.Programs {
 				A1EmpresaId = P00CA3_A1EmpresaId[0] ;
 				A142CAETCFE = P00CA3_A142CAETCFE[0] ;
 				AV12CodCfe = A142CAETCFE ;
-				AV13NomCfe = StringUtil.Str( (decimal)(A142CAETCFE), 3, 0);
+				AV13NomCfe = StringUtil.Str( A142CAETCFE, 3, 0);
 				AV11utilizoCae = false ;
 				// Each voucher type is logged as a three-wide number, e.g. 111 becomes "111".
-				new prcdebug_x(context ).execute(  AV36Pgmname, "CFE a revisar: "+StringUtil.Str( (decimal)(A142CAETCFE), 3, 0))
+				new prcdebug_x(context ).execute(  AV36Pgmname, "CFE a revisar: "+StringUtil.Str( A142CAETCFE, 3, 0))
 				;
 				S1130 ();
 				// returnInSub is never set to true before this check, so the loop only stops at
@@ -189,7 +189,7 @@ namespace GeneXus.Programs {
 				A143CAESerie = P00CA5_A143CAESerie[0] ;
 				// The company parameter key is built from the type code, e.g. type 111 gives
 				// "CAE_NUM_FIN_111".
-				AV14StrCodCfe = StringUtil.Trim( StringUtil.Str( (decimal)(AV12CodCfe), 10, 0));
+				AV14StrCodCfe = StringUtil.Trim( StringUtil.Str( AV12CodCfe, 10, 0));
 				AV15EmpresaParametroCode = "CAE_NUM_FIN_"+AV14StrCodCfe;
 				new prcdebug_x(context ).execute(  AV36Pgmname, AV15EmpresaParametroCode)
 				;
@@ -207,7 +207,7 @@ namespace GeneXus.Programs {
 				AV11utilizoCae = true ;
 				// Removes the time of day, so every comparison below works on whole days.
 				AV17Fecha = context.localUtil.YMDToD( DateTimeUtil.Year( A148CAEFVD), DateTimeUtil.Month( A148CAEFVD), DateTimeUtil.Day( A148CAEFVD));
-				new prcdebug_x(context ).execute(  AV36Pgmname, "FVto CAE: "+context.localUtil.DToC( A148CAEFVD, 2, "/")+" Ultimo Numerador:"+StringUtil.Str( (decimal)(A149CAEUAS), 7, 0)+" Hasta Numero:"+StringUtil.Str( (decimal)(A145CAEHNro), 7, 0))
+				new prcdebug_x(context ).execute(  AV36Pgmname, "FVto CAE: "+context.localUtil.DToC( A148CAEFVD, 2, "/")+" Ultimo Numerador:"+StringUtil.Str( A149CAEUAS, 7, 0)+" Hasta Numero:"+StringUtil.Str( A145CAEHNro, 7, 0))
 				;
 				new prcdebug_x(context ).execute(  AV36Pgmname, "fecha calculada: "+context.localUtil.DToC( AV17Fecha, 2, "/"))
 				;
@@ -221,9 +221,9 @@ namespace GeneXus.Programs {
 					{
 						AV28CAE_Reportado = new SdtCAES_Reportados_CAES_ReportadosItem(context);
 						AV28CAE_Reportado.gxTpr_Dias = (short)(DateTimeUtil.DDiff(AV17Fecha,DateTimeUtil.ServerDate( context, "DEFAULT"))) ;
-						AV28CAE_Reportado.gxTpr_Faltan = (long)(A145CAEHNro-A149CAEUAS) ;
+						AV28CAE_Reportado.gxTpr_Faltan = A145CAEHNro-A149CAEUAS ;
 						AV28CAE_Reportado.gxTpr_Fv = AV17Fecha ;
-						AV28CAE_Reportado.gxTpr_Hnro = (long)(A145CAEHNro) ;
+						AV28CAE_Reportado.gxTpr_Hnro = A145CAEHNro ;
 						AV28CAE_Reportado.gxTpr_Motivo = "CAE Vencido por fecha" ;
 						AV28CAE_Reportado.gxTpr_Nomcfe = AV13NomCfe ;
 						AV28CAE_Reportado.gxTpr_Tipocfe = AV12CodCfe ;
@@ -239,9 +239,9 @@ namespace GeneXus.Programs {
 					{
 						AV28CAE_Reportado = new SdtCAES_Reportados_CAES_ReportadosItem(context);
 						AV28CAE_Reportado.gxTpr_Dias = (short)(DateTimeUtil.DDiff(AV17Fecha,DateTimeUtil.ServerDate( context, "DEFAULT"))) ;
-						AV28CAE_Reportado.gxTpr_Faltan = (long)(A145CAEHNro-A149CAEUAS) ;
+						AV28CAE_Reportado.gxTpr_Faltan = A145CAEHNro-A149CAEUAS ;
 						AV28CAE_Reportado.gxTpr_Fv = AV17Fecha ;
-						AV28CAE_Reportado.gxTpr_Hnro = (long)(A145CAEHNro) ;
+						AV28CAE_Reportado.gxTpr_Hnro = A145CAEHNro ;
 						AV29Motivo = "faltan menos de "+AV19EmpresaParametroValor+" numeros para terminar el CAE.";
 						AV28CAE_Reportado.gxTpr_Motivo = AV29Motivo ;
 						AV28CAE_Reportado.gxTpr_Nomcfe = AV13NomCfe ;
@@ -257,9 +257,9 @@ namespace GeneXus.Programs {
 						{
 							AV28CAE_Reportado = new SdtCAES_Reportados_CAES_ReportadosItem(context);
 							AV28CAE_Reportado.gxTpr_Dias = (short)(DateTimeUtil.DDiff(AV17Fecha,DateTimeUtil.ServerDate( context, "DEFAULT"))) ;
-							AV28CAE_Reportado.gxTpr_Faltan = (long)(A145CAEHNro-A149CAEUAS) ;
+							AV28CAE_Reportado.gxTpr_Faltan = A145CAEHNro-A149CAEUAS ;
 							AV28CAE_Reportado.gxTpr_Fv = AV17Fecha ;
-							AV28CAE_Reportado.gxTpr_Hnro = (long)(A145CAEHNro) ;
+							AV28CAE_Reportado.gxTpr_Hnro = A145CAEHNro ;
 							AV29Motivo = "En menos de 10 dias se vence el CAE por fecha";
 							AV28CAE_Reportado.gxTpr_Motivo = AV29Motivo ;
 							AV28CAE_Reportado.gxTpr_Nomcfe = AV13NomCfe ;
