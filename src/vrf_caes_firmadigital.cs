@@ -372,7 +372,6 @@ namespace GeneXus.Programs {
 			// The log name is set after the initial assignment, so every debug line from this
 			// procedure is tagged with it.
 			AV36Pgmname = "Vrf_Caes_FirmaDigital";
-			AV36Pgmname = "Vrf_Caes_FirmaDigital";
 			context.Gx_err = 0;
 		}
 
